@@ -139,7 +139,7 @@ public class PlayerInteractionScript : MonoBehaviour {
 			HUD.GetComponent<HUDScript>().addHUDMessage("HEALTH GET!");
 
 			//noise
-			myAudio.clip = sndAmmoGet;
+			myAudio.clip = sndHealthGet;
 			myAudio.Play();
 
 			//destroy
