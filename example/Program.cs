@@ -147,15 +147,16 @@ public static class Program
 		fill (obj ("HUD", "HUD", 0, 0, 0).AddComponent<HUDScript> ());
 		obj ("Game options", null, 0, 0, 0).AddComponent<GameOptionsManagerScript> ();
 
-		var enemy = box (obj ("Enemy", null, 0, 1, 25), 1, 2, 1);
-		// A little larger than the root's box, so pellets reach the object whose script they call.
-		var sprite = box (obj ("Enemy sprite", "Enemy", 0, 0, 0, enemy), 1.2f, 2.2f, 1.2f);
-		var ai = fill (sprite.AddComponent<MovingEnemyTest> ());
-		ai.ammoDrop = drop;
-		ai.muzzleFlash = flash;
-		ai.bulletHit = hit;
-		sprite.AddComponent<Animator> ();
-		sprite.AddComponent<AudioSource> ();
+		// Each enemy's root holds the collider and the tag; its child, the sprite, holds the script.
+		foreach (var (name, x) in new[] { ("Enemy", 0), ("Enemy 2", -20.3f) }) {
+			var sprite = obj (name + " sprite", null, 0, 0, 0, box (obj (name, "Enemy", x, 1, 25), 1.2f, 2.2f, 1.2f));
+			var ai = fill (sprite.AddComponent<MovingEnemyTest> ());
+			ai.ammoDrop = drop;
+			ai.muzzleFlash = flash;
+			ai.bulletHit = hit;
+			sprite.AddComponent<Animator> ();
+			sprite.AddComponent<AudioSource> ();
+		}
 
 		box (obj ("Wall", "Wall", 6, 2, 0), 1, 4, 60);
 		box (obj ("Ammo pickup", "AmmoPickup", -3, 1, 3), 1, 1, 1, true).AddComponent<AmmoPickupScript> ();

@@ -216,7 +216,7 @@ public class MovingEnemyTest : MonoBehaviour
 			}
 			if (shotHit.transform.gameObject.CompareTag ("Enemy")) {
 				Debug.Log ("Enemy Hit Enemy");
-				shotHit.transform.gameObject.GetComponent<MovingEnemyTest> ().doDamage (5);
+				shotHit.transform.gameObject.GetComponentInChildren<MovingEnemyTest> ().doDamage (5);
 			} else if (shotHit.transform.gameObject.CompareTag ("Wall")) {
 				Debug.Log ("Enemy Hit Wall");
 				Instantiate (bulletHit, shotHit.point, Quaternion.FromToRotation (Vector3.up, shotHit.normal));

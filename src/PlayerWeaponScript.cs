@@ -201,7 +201,7 @@ public class PlayerWeaponScript : MonoBehaviour {
 					Debug.Log ("Hit Enemy");
 
 					//damage
-					hit.transform.gameObject.GetComponent<MovingEnemyTest> ().doDamage (5);
+					hit.transform.gameObject.GetComponentInChildren<MovingEnemyTest> ().doDamage (5);
 
 				} else if (hit.transform.gameObject.CompareTag ("Wall")) {
 

@@ -45,7 +45,7 @@ public class EnemyTests
 		Assert.Equal (1, count (s [1], "sound sndDie"));
 		Assert.Contains ("Instantiate Ammo drop(Clone) at (0.0, 1.0, 25.0)", s [1]);
 		Assert.False (find ("Enemy").collider.enabled);
-		Assert.Contains ("log Hit Enemy", s [4]);
+		Assert.DoesNotContain ("Hit Enemy", s [4]);
 		Assert.Equal (1, count (string.Concat (s), "Instantiate Ammo drop"));
 		Assert.Contains ("AMMO GET!", s [5]);
 		Assert.DoesNotContain ("Attack!", s [5] + s [6]);
@@ -60,6 +60,9 @@ public class EnemyTests
 		Assert.Contains ("sound sndAttack", s [1]);
 		Assert.Contains ("sound sndDie", s [2]);
 		Assert.Contains ("Instantiate Ammo drop", s [2]);
+		// The second enemy's shot strikes the first one's root, whose child holds the script.
+		s = run ("move 3 25\nkey T");
+		Assert.Contains ("log Enemy Hit Enemy\nsound sndPain", s [1]);
 	}
 
 	[Fact]

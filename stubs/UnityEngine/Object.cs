@@ -58,6 +58,7 @@ namespace UnityEngine
 		public Collider collider => GetComponent<Collider> ();
 		public bool CompareTag (string t) => tag == t;
 		public T GetComponent<T> () where T : class => components.OfType<T> ().FirstOrDefault ();
+		public T GetComponentInChildren<T> () where T : class => GetComponent<T> () ?? Engine.objects.Where (o => o.transform.parent == transform).Select (o => o.GetComponentInChildren<T> ()).FirstOrDefault (c => c != null);
 		public T AddComponent<T> () where T : Component, new () => (T)Add (new T ());
 
 		internal Component Add (Component c)
