@@ -103,10 +103,13 @@ public class HUDScript : MonoBehaviour
 				Application.LoadLevel (Application.loadedLevel);
 			}
 		} else {
-			GUI.contentColor = Color.yellow;
-			GUI.Label (new Rect (2, 2, 128, 32), string.Empty + playerWeapon.GetComponent<PlayerWeaponScript> ().getAmmoCount ());
+			// Without the full HUD, only the bare ammo count and the message are drawn.
+			if (!showHUD) {
+				GUI.contentColor = Color.yellow;
+				GUI.Label (new Rect (2, 2, 128, 32), string.Empty + playerWeapon.GetComponent<PlayerWeaponScript> ().getAmmoCount ());
+			}
 
-			if (showHUDMessage) {
+			if (showHUDMessage && !showHUD) {
 				GUI.contentColor = new Color (1.0f, 1.0f, 1.0f, HUDMessageAlpha);
 				GUI.Label (new Rect ((Screen.width / 2) - 64, 2, 512, 64), HUDMessage);
 			}

@@ -73,10 +73,10 @@ public class PlayerTests
 		var s = run ("move -3 3\nmove 0 -6");
 		Assert.Contains ("sound sndAmmoGet", s [0]);
 		Assert.Contains ("Destroy Ammo pickup", s [0]);
-		Assert.Contains ("AMMO GET!\\n | AMMO: 11", s [0]);
+		Assert.Contains ("AMMO: 11 | HEALTH: 100 | AMMO GET!\\n |", s [0]);
 		Assert.Contains ("sound sndHealthGet", s [1]);
 		Assert.Contains ("Destroy Health pickup", s [1]);
-		Assert.Contains ("AMMO GET!\\nHEALTH GET!\\n | AMMO: 11 | HEALTH: 150", s [1]);
+		Assert.Contains ("AMMO: 11 | HEALTH: 150 | AMMO GET!\\nHEALTH GET!\\n |", s [1]);
 	}
 
 	[Fact]
@@ -101,7 +101,7 @@ public class PlayerTests
 	{
 		var s = run (string.Concat (Enumerable.Repeat ("key O\n", 10)) + "click");
 		Assert.Contains ("HUD: gameOverTex@0.02 | [RESTART]", s [9]);
-		Assert.Contains ("HUD: 1 | AMMO: 1 | HEALTH: 100 |", s [10]);
+		Assert.Contains ("HUD: AMMO: 1 | HEALTH: 100 |", s [10]);
 		Assert.True (script<SpriteRenderer> ("Weapon").enabled);
 	}
 
@@ -112,25 +112,25 @@ public class PlayerTests
 		Assert.Contains ("Visible = False", s [0]);
 		Assert.False (script<PlayerInteractionScript> ("Player").isVisibleToEnemies ());
 		Assert.Contains ("Invulnerable = True", s [1]);
-		Assert.Contains ("Ammo +10\\n | AMMO: 11", s [2]);
+		Assert.Contains ("HUD: AMMO: 11 | HEALTH: 100 | Visible = False\\nInvulnerable = True\\nAmmo +10\\n |", s [2]);
 	}
 
 	[Fact]
 	public void anInteractionShowsItsTextOnce ()
 	{
 		var s = run ("key E\ninteraction Door is locked\nkey E\nkey Space\ninteraction Hi\nkey Space");
-		Assert.StartsWith ("HUD: 1 | AMMO: 1 |", s [0]);
-		Assert.Contains ("HUD: 1 | Door is locked\\n | AMMO", s [2]);
+		Assert.StartsWith ("HUD: AMMO: 1 | HEALTH: 100 | hudTexAmmo", s [0]);
+		Assert.Contains ("HEALTH: 100 | Door is locked\\n | hudTexAmmo", s [2]);
 		Assert.DoesNotContain ("locked\\nDoor", s [3]);
-		Assert.Contains ("Door is locked\\nHi\\n | AMMO", s [5]);
+		Assert.Contains ("HEALTH: 100 | Door is locked\\nHi\\n | hudTexAmmo", s [5]);
 	}
 
 	[Fact]
 	public void hudMessagesStackAndClearThreeSecondsAfterTheLastThenFade ()
 	{
 		var s = run ("key V\nwait 2.9\nkey V\nwait 2.9\nwait 0.3\nkey P");
-		Assert.Contains ("HUD: 1 | Visible = False\\nVisible = True\\n | AMMO: 1 | HEALTH: 100 | Visible = False\\nVisible = True\\n | hudTexAmmo@1 | hudTexHealth@1 | crosshairTex@1", s [3]);
-		Assert.Contains ("HUD: 1 | AMMO: 1 | HEALTH: 100 | hudTexAmmo@1 | hudTexHealth@1 | crosshairTex@1\n", s [4]);
+		Assert.Contains ("HUD: AMMO: 1 | HEALTH: 100 | Visible = False\\nVisible = True\\n | hudTexAmmo@1 | hudTexHealth@1 | crosshairTex@1", s [3]);
+		Assert.Contains ("HUD: AMMO: 1 | HEALTH: 100 | hudTexAmmo@1 | hudTexHealth@1 | crosshairTex@1\n", s [4]);
 		Assert.Contains ("crosshairTex@1 | painTex@0.99", s [5]);
 	}
 
