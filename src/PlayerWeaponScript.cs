@@ -139,7 +139,7 @@ public class PlayerWeaponScript : MonoBehaviour {
 			thePlayer.GetComponent<CharacterController>().Move(recoil);
 			// Moves the player by the recoil each frame and keeps 75% of it, e.g. 0.2, 0.15,
 			// 0.1125, so the push fades over a few frames.
-			recoil = Vector3.Lerp(recoil, new Vector3(0, 0, 0), recoilDecay);
+			recoil = Vector3.Lerp(recoil, Vector3.zero, recoilDecay);
 
 		}
 
