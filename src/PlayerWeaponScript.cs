@@ -184,16 +184,16 @@ public class PlayerWeaponScript : MonoBehaviour {
 		//shot
 		for (int traces = 0; traces < 8; traces++) {
 
-			//reset direction
-			Vector3 shotDirection = transform.position;
+			//reset origin
+			Vector3 shotOrigin = transform.position;
 
 			//offset accordingly
-			shotDirection.x += Random.Range(-shotSpread, shotSpread);
-			shotDirection.y += Random.Range(-shotSpread, shotSpread);
-			shotDirection.z += Random.Range(-shotSpread, shotSpread);
+			shotOrigin.x += Random.Range(-shotSpread, shotSpread);
+			shotOrigin.y += Random.Range(-shotSpread, shotSpread);
+			shotOrigin.z += Random.Range(-shotSpread, shotSpread);
 
 			//cast
-			if (Physics.Raycast (shotDirection, rayDirection, out hit, shotRange)) {
+			if (Physics.Raycast (shotOrigin, rayDirection, out hit, shotRange)) {
 
 				//enemy shot
 				if (hit.transform.gameObject.CompareTag ("Enemy")) {
