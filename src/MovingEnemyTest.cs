@@ -80,10 +80,10 @@ public class MovingEnemyTest : MonoBehaviour
 	void Update ()
 	{
 		// Make the enemy always face towards the camera
-		Vector3 movementUp = Camera.main.transform.position;
+		Vector3 newLook = Camera.main.transform.position;
 		// Keeping the target at the parent's own height makes the enemy only turn, never tilt.
-		movementUp.y = movementTransform.position.y;
-		movementTransform.LookAt (movementUp, Vector3.up);
+		newLook.y = movementTransform.position.y;
+		movementTransform.LookAt (newLook, Vector3.up);
 		
 		if (!dead) {
 			//enemy ai
