@@ -66,11 +66,11 @@ public class MovingEnemyTest : MonoBehaviour
 
 		// Overriding model settings because it's facing backwards, but looks right after offsetting
 		// this is because the parent transform is flipped
-		Vector3 temp = this.transform.localScale;
+		Vector3 newScale = this.transform.localScale;
 		// Flipping x and turning 180 degrees cancels the parent's reversed facing so the model
 		// shows the right way round.
-		temp.x *= -1;
-		this.transform.localScale = temp;
+		newScale.x *= -1;
+		this.transform.localScale = newScale;
 
 		Quaternion newRotation = Quaternion.Euler (0, 180, 0);
 		this.transform.localRotation = newRotation;
